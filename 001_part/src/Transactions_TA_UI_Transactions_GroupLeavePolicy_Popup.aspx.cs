@@ -899,4 +899,10 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
 
     }
 
+    // Shows a message to the user in the popup's message label.
+    private void Message(string text)
+    {
+        lblError.Text = text;
+    }
+
 }
