@@ -53,6 +53,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
             jsInternal = jsInternal + "self.close();";
             jsInternal = jsInternal + "</script>";
             Response.Write(jsInternal);
+            return;
         }
         else
         {
@@ -581,7 +582,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
 
         // With the placeholder chosen, GPLeavePolicy stays null and the employee query gets no
         // policy filter.
-        if (ddlLeavePolicy.SelectedItem.Text != "-Select-")
+        if (ddlLeavePolicy.SelectedItem.Value != "0")
         {
             this.Session["GPLeavePolicy"] = ddlLeavePolicy.SelectedItem.Text.ToString();
         }
