@@ -21,11 +21,7 @@ public class Site
     /// <summary>Empties every table, then runs the test's inserts.</summary>
     public static void Reset(string inserts)
     {
-        using (NpgsqlConnection con = new NpgsqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["ConnectionString"].ConnectionString))
-        {
-            con.Open();
-            new NpgsqlCommand("TRUNCATE group_policy_employees, employees, designations, leave_policies, org_levels; " + inserts, con).ExecuteNonQuery();
-        }
+        Scalar("TRUNCATE group_policy_employees, employees, designations, leave_policies, org_levels; " + inserts);
     }
 
     public static object Scalar(string sql)
@@ -40,12 +36,7 @@ public class Site
     /// <summary>Signs in through the stand-in with the given query string, then opens the page.</summary>
     public string SignIn(string query, string page)
     {
-        return Get("/stubs/SignIn.aspx?" + query + "&ReturnUrl=" + page);
-    }
-
-    public string Get(string path)
-    {
-        return client.GetStringAsync("http://127.0.0.1:8080" + path).Result;
+        return client.GetStringAsync("http://127.0.0.1:8080/stubs/SignIn.aspx?" + query + "&ReturnUrl=" + page).Result;
     }
 
     /// <summary>
