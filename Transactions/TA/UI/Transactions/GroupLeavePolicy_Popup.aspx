@@ -2,6 +2,7 @@
 <!DOCTYPE html>
 <html id="htmlSelectpop" runat="server">
 <head runat="server">
+    <meta charset="utf-8" />
     <title>Group Leave Policy</title>
     <link id="stylebootstrap" runat="server" rel="stylesheet" />
     <link id="stylefontawesome" runat="server" rel="stylesheet" />
