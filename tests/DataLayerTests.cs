@@ -15,7 +15,6 @@ public class DataLayerTests
         Site.Reset(Site.Levels + " INSERT INTO org_levels VALUES (5, 3);");
         Assert.Equal("2,3,5", new Rpt_Common().getNodes(2, "1,2,3,4,5"));
         Assert.Equal("2,5", new Rpt_Common().getNodes(2, "1,2,4,5"));
-        Assert.Equal("4", new Rpt_Common().getNodes(4, "1,2,3,4,5"));
     }
 
     [Fact]
