@@ -3,11 +3,11 @@ using Xunit;
 
 public class GroupLeavePolicyPopupTests
 {
-    private const string English = "Session_ActiveLanguage=Resources.Resource_EN&EmpAutoID=7&UserGroupName=Admin&GradeLevel=1"
-        + "&LevelRights=1,2,3,4&MDateFormat=dd.MM.yyyy&previousCompanyId=1&parentLevelId=2";
-    private const string Arabic = "Session_ActiveLanguage=Resources.Resource_AR&EmpAutoID=7&UserGroupName=Admin&GradeLevel=1"
-        + "&LevelRights=1,2,3,4&MDateFormat=dd.MM.yyyy&previousCompanyId=1&parentLevelId=2";
+    private const string Session = "&EmpAutoID=7&UserGroupName=Admin&GradeLevel=1&LevelRights=1,2,3,4&MDateFormat=dd.MM.yyyy&previousCompanyId=1&parentLevelId=2";
+    private const string English = "Session_ActiveLanguage=Resources.Resource_EN" + Session;
+    private const string Arabic = "Session_ActiveLanguage=Resources.Resource_AR" + Session;
     private const string Header = "grv_Shift$ctl01$checkall";
+    private const string HeaderTicked = "name=\"" + Header + "\" checked";
 
     private static string Row(int row)
     {
@@ -99,12 +99,12 @@ public class GroupLeavePolicyPopupTests
         Assert.Equal(10, Site.Ticked(html).Length);
         html = site.PostBack(html, "grv_Shift", "__EVENTARGUMENT", "Page$2");
         Assert.Equal(new[] { "E111", "E112" }, Site.Ticked(html));
-        Assert.Contains("name=\"" + Header + "\" checked", html);
+        Assert.Contains(HeaderTicked, html);
 
         html = site.PostBack(html, Row(2), Row(2), null);
-        Assert.DoesNotContain("name=\"" + Header + "\" checked", html);
+        Assert.DoesNotContain(HeaderTicked, html);
         html = site.PostBack(html, Row(2), Row(2), "on");
-        Assert.Contains("name=\"" + Header + "\" checked", html);
+        Assert.Contains(HeaderTicked, html);
     }
 
     [Fact]
@@ -119,14 +119,14 @@ public class GroupLeavePolicyPopupTests
         {
             html = site.PostBack(html, Row(row), Row(row), "on");
         }
-        Assert.DoesNotContain("name=\"" + Header + "\" checked", html);
+        Assert.DoesNotContain(HeaderTicked, html);
 
         html = site.PostBack(html, "grv_Shift", "__EVENTARGUMENT", "Page$2");
         html = site.PostBack(html, Row(2), Row(2), "on");
         html = site.PostBack(html, "grv_Shift", "__EVENTARGUMENT", "Page$1");
         html = site.PostBack(html, Row(10), Row(10), null);
         html = site.PostBack(html, Row(10), Row(10), "on");
-        Assert.Contains("name=\"" + Header + "\" checked", html);
+        Assert.Contains(HeaderTicked, html);
     }
 
     [Fact]
