@@ -30,8 +30,9 @@ public class GroupLeavePolicyPopupTests
     public void WithoutALanguageItReloadsItsOpenerAndCloses()
     {
         string html = new Site().SignIn("EmpAutoID=7", Site.Popup);
-        Assert.Contains("opener.location.href = opener.location + '?fl=1&sid=", html);
-        Assert.Contains("self.close();", html);
+        Assert.Equal("<script language=\"javascript\">opener.focus();opener.location.href = opener.location.href.split('?')[0] + '?fl=1';self.close();</script>", html);
+        // A postback from a session that is gone.
+        Assert.Contains("self.close();", new Site().PostBack(new Site().SignIn(English, Site.Popup), "butGo"));
     }
 
     [Fact]
@@ -137,7 +138,7 @@ public class GroupLeavePolicyPopupTests
         html = site.PostBack(html, "grv_Shift", "__EVENTARGUMENT", "Page$2");
         html = site.PostBack(site.PostBack(html, Row(2), Row(2), "on"), "btn_done1");
         Saved("E103", "E112");
-        Assert.Contains("window.top.location.href = window.top.location.href + '?fl=1&sid=", html);
+        Assert.Contains("window.top.location.href = window.top.location.href.split('?')[0] + '?fl=1';", html);
         Assert.Contains("parent.$('#myModal').modal('hide');", html);
     }
 

@@ -43,16 +43,17 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
         // row, and butGo_Click reads it.
         checkRecordExists = true;
         // Without an active language the session is treated as gone: the opener is reloaded with
-        // fl=1 and the session ID, and this window closes itself.
+        // fl=1 in place of its query string, this window closes itself, and the request ends here.
         if (this.Session["Session_ActiveLanguage"] == null)
         {
             string jsInternal;
             jsInternal = "<script language=\"javascript\">";
             jsInternal = jsInternal + "opener.focus();";
-            jsInternal = jsInternal + "opener.location.href = opener.location + '?fl=1&sid=" + this.Session.SessionID + "';";
+            jsInternal = jsInternal + "opener.location.href = opener.location.href.split('?')[0] + '?fl=1';";
             jsInternal = jsInternal + "self.close();";
             jsInternal = jsInternal + "</script>";
             Response.Write(jsInternal);
+            Response.End();
             return;
         }
         else
@@ -406,9 +407,9 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
         this.Session["EmpDetails"] = ds;
         string jsInternal;
         jsInternal = "<script language=\"javascript\">";
-        // Reloads the top window with fl=1 and the session ID, then hides the modal named myModal
-        // that hosts this page.
-        jsInternal = jsInternal + "window.top.location.href = window.top.location.href + '?fl=1&sid=" + this.Session.SessionID + "';";
+        // Reloads the top window with fl=1 in place of its query string, then hides the modal named
+        // myModal that hosts this page.
+        jsInternal = jsInternal + "window.top.location.href = window.top.location.href.split('?')[0] + '?fl=1';";
         jsInternal = jsInternal + "parent.$('#myModal').modal('hide');";
         jsInternal = jsInternal + "</script>";
         this.Session["GroupLeavePolicyAvailable"] = "Allowed";
