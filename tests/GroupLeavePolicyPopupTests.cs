@@ -143,6 +143,32 @@ public class GroupLeavePolicyPopupTests
     }
 
     [Fact]
+    public void OkSavesEachTickedEmployeeOnceAndNoneOfAnotherDesignation()
+    {
+        Site site = new Site();
+        string html = site.PostBack(Go(site), "grv_Shift", "__EVENTARGUMENT", "Page$2");
+        html = site.PostBack(site.PostBack(html, Row(1), Row(1), "on"), "grv_Shift", "__EVENTARGUMENT", "Page$1");
+        site.PostBack(site.PostBack(html, Header, Header, "on"), "btn_done1");
+        Assert.Equal(12L, Site.Scalar("SELECT count(*) FROM group_policy_employees"));
+
+        // Codes A01 to A09 and E1 on page 1, E10 to E12 and E2 to E8 on page 2, E9 on page 3.
+        Site.Reset(Site.Levels + " INSERT INTO employees SELECT i, CASE WHEN i < 10 THEN 'A0' || i ELSE 'E' || (i - 9) END, 'Emp' || i, date '2020-01-01', 2, 1, 10 FROM generate_series(1, 21) i;");
+        site = new Site();
+        html = site.PostBack(site.PostBack(site.SignIn(English, Site.Popup), "butGo", "ddlDesignation", "1"), "grv_Shift", "__EVENTARGUMENT", "Page$2");
+        html = site.PostBack(site.PostBack(html, Row(1), Row(1), "on"), Row(2), Row(2), "on");
+        html = site.PostBack(site.PostBack(html, "grv_Shift", "__EVENTARGUMENT", "Page$1"), Row(10), Row(10), "on");
+        html = site.PostBack(site.PostBack(html, "grv_Shift", "__EVENTARGUMENT", "Page$3"), "grv_Shift", "__EVENTARGUMENT", "Page$1");
+        site.PostBack(html, "btn_done1");
+        Saved("E1", "E10", "E11");
+
+        Site.Reset(Site.Levels + " INSERT INTO employees SELECT i, 'E' || i, 'Emp' || i, date '2020-01-01', 2, CASE WHEN i < 6 THEN 1 ELSE 2 END, 10 FROM generate_series(1, 9) i;");
+        site = new Site();
+        html = site.PostBack(site.SignIn(English, Site.Popup), "butGo", "ddlDesignation", "1");
+        site.PostBack(site.PostBack(html, Header, Header, "on"), "btn_done1");
+        Saved("E1", "E2", "E3", "E4", "E5");
+    }
+
+    [Fact]
     public void OkAddsToTheSamePolicyAndReplacesForAnother()
     {
         Site.Reset(Site.Levels + " INSERT INTO leave_policies VALUES (12, 'Casual', 2); INSERT INTO employees VALUES"

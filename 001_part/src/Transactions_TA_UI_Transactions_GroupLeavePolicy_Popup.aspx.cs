@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -277,7 +278,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
                             // "B2,C3".
                             Employeids = Employeids.Remove(0, stringlength + 1); //+1 for comma(,)
                         }
-                        else if (Employeids.IndexOf("," + empid) != -1 && (Employeids.IndexOf("," + empid) + stringlength + 1) == string_length)
+                        else if (Employeids.LastIndexOf("," + empid) != -1 && (Employeids.LastIndexOf("," + empid) + stringlength + 1) == string_length)
                         {
                             // Last entry: ",C3" starts at 5, and 5 + 2 + 1 equals the length 8, so
                             // Substring(0, 5) keeps "A1,B2".
@@ -642,8 +643,8 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
 
         if (mainCheckbox.Checked)
         {
-            // Ticking the header adds every code from the other pages to the session list, so the
-            // save covers the whole result and not just the visible page.
+            // Ticking the header adds every code from the other pages that the session list does not
+            // hold yet, so the save covers the whole result once and not just the visible page.
             empIdsOfGridOtherPages = GetEmployeeIdsInOtherPagesOfGrid();
 
             if (this.Session["EmployeeIds"].ToString() == "")
@@ -652,7 +653,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
             }
             else if (empIdsOfGridOtherPages != "")
             {
-                this.Session["EmployeeIds"] = this.Session["EmployeeIds"] + "," + empIdsOfGridOtherPages;
+                this.Session["EmployeeIds"] = string.Join(",", (this.Session["EmployeeIds"] + "," + empIdsOfGridOtherPages).Split(',').Distinct());
             }
         }
         else
@@ -778,7 +779,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
     }
 
     /// <summary>
-    /// Re-runs the grid's query without the designation filter and returns the comma-joined codes
+    /// Re-runs the grid's query, with its designation filter, and returns the comma-joined codes
     /// of rows not shown on the current page. It returns "" when all rows are visible. It also
     /// overwrites the shared ds field.
     /// </summary>
@@ -796,7 +797,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
         {
             leavePolicy = this.Session["GPLeavePolicy"].ToString();
         }
-        ds = objEmployeeEventData.Select_EmployeeForGroupPolicy(Convert.ToInt32(this.Session["EmpAutoId"]), nodes, Convert.ToString(this.Session["UserGroupName"]), this.Session["GradeLevel"].ToString(), null
+        ds = objEmployeeEventData.Select_EmployeeForGroupPolicy(Convert.ToInt32(this.Session["EmpAutoId"]), nodes, Convert.ToString(this.Session["UserGroupName"]), this.Session["GradeLevel"].ToString(), Convert.ToInt32(ddlDesignation.SelectedValue) > 0 ? Convert.ToString(ddlDesignation.SelectedValue) : null
                                                           , leavePolicy
                                                           , LevelID
                                                           , Convert.ToString(txtEmpCodeID.Text), Convert.ToString(txtEmployeeName.Text));
