@@ -73,6 +73,7 @@ public class GroupLeavePolicyPopupTests
 
         html = site.PostBack(site.SignIn(English, Site.Popup), "butGo", "ddlLeavePolicy", "11", "ddlDesignation", "1");
         Assert.Contains("<span id=\"lblError\">Select Valid Leave Policy Name</span>", html);
+        Assert.DoesNotContain("id=\"btn_done1\"", html);
 
         html = site.PostBack(site.SignIn(English, Site.Popup), "butGo", "ddlDesignation", "2");
         Assert.Contains("alert('There is no record');", html);

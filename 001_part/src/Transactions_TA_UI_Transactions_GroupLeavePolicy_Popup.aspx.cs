@@ -166,10 +166,12 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
             {
                 validSelect = objEmployeeEventData.ValidateSelectedLeavePolicy(LeavePolicy);
                 // The ID returned for the chosen policy name must equal the current level. If not,
-                // the method returns without rebinding, so the grid keeps its previous rows.
+                // the method returns without rebinding, so the grid keeps its previous rows, and
+                // checkLevel keeps butGo_Click from showing the OK button.
                 if (validSelect != LevelID)
                 {
                     Message("Select Valid Leave Policy Name");
+                    checkLevel = true;
                     return;
                 }
             }
@@ -557,6 +559,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
                         empDOJ = Convert.ToDateTime(ds.Tables[0].Rows[i]["DateOfJoining"]).ToString("yyyy/MM/dd");
                         Active = ds.Tables[0].Rows[i]["LevelID"].ToString();
                         obj.InsertEmpDetails(empId, empCodeId, empName.Replace("'", "''"), loginEmployeeId, empDOJ, Convert.ToInt32(Active));
+                        count++;
                     }
                 }
             }
@@ -564,7 +567,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
 
         // count is a field of this page instance, so it only counts inserts made during this
         // request.
-        if (this.Session["GPLeavePolicy"] == this.Session["OldLeavePolicy"] && count == 0)
+        if (Convert.ToString(this.Session["GPLeavePolicy"]) == Convert.ToString(this.Session["OldLeavePolicy"]) && count == 0)
         {
             this.Session["GPLeavePolicy"] = null;
         }
@@ -595,8 +598,8 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
 
         this.Session["parentLevelId"] = null;
         PolicyDataBind();
-        // checkLevel means no level was chosen and a message was already shown, so the no-record
-        // alert is skipped.
+        // checkLevel means no level or no valid policy was chosen and a message was already shown,
+        // so the no-record alert is skipped.
         if (!checkLevel)
         {
             if (checkRecordExists)
