@@ -35,7 +35,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
     private int LevelID;
     private int loginEmployeeId;
     private int count;
-    #region PageEvents ...
+    #region PageEvents
 
     protected override void Page_Load(object sender, EventArgs e)
     {
@@ -47,8 +47,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
         // fl=1 in place of its query string, this window closes itself, and the request ends here.
         if (this.Session["Session_ActiveLanguage"] == null)
         {
-            string jsInternal;
-            jsInternal = "<script language=\"javascript\">";
+            string jsInternal = "<script language=\"javascript\">";
             jsInternal = jsInternal + "opener.focus();";
             jsInternal = jsInternal + "opener.location.href = opener.location.href.split('?')[0] + '?fl=1';";
             jsInternal = jsInternal + "self.close();";
@@ -80,9 +79,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
 
         //To print messages on javascript
 
-        string jsInternal1;
-        jsInternal1 = "";
-        jsInternal1 = jsInternal1 + "<script language='javascript'>";
+        string jsInternal1 = "<script language='javascript'>";
         jsInternal1 = jsInternal1 + "MaxLengthh('" + rm.GetString("Alert_MaximumLengthis", ci) + "');";
         jsInternal1 = jsInternal1 + "SelectLeavePolicy('" + rm.GetString("Alert_SelectLeavePolicy", ci) + "');";
         jsInternal1 = jsInternal1 + "SetAlertMessages_DeleteRestore('" + rm.GetString("Alert_ConfirmDelete") + "','" + rm.GetString("Alert_SelectItemsToDelete") + "','" + rm.GetString("Alert_ConfirmDeletePermanent") + "','" + rm.GetString("Alert_Areyousuretorestore") + "','" + rm.GetString("Alert_SelectItemsToRestore") + "','" + rm.GetString("Alert_SelectItemToForwarded") + "','" + rm.GetString("Alert_SelectItemToApproved") + "');";
@@ -159,9 +156,8 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
             LeavePolicy = null;
         else
         {
-            int validSelect;
-            validSelect = 0;
-            LeavePolicy = ddlLeavePolicy.SelectedItem.Text.ToString();
+            int validSelect = 0;
+            LeavePolicy = ddlLeavePolicy.SelectedItem.Text;
             if (LeavePolicy != "")
             {
                 validSelect = objEmployeeEventData.ValidateSelectedLeavePolicy(LeavePolicy);
@@ -188,17 +184,17 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
         // are returned.
         if (Convert.ToInt32(ddlDesignation.SelectedValue) > 0)
         {
-            ds = objEmployeeEventData.Select_EmployeeForGroupPolicy(Convert.ToInt32(this.Session["EmpAutoId"]), nodes, Convert.ToString(this.Session["UserGroupName"]), this.Session["GradeLevel"].ToString(), Convert.ToString(ddlDesignation.SelectedValue)
+            ds = objEmployeeEventData.Select_EmployeeForGroupPolicy(Convert.ToInt32(this.Session["EmpAutoId"]), nodes, Convert.ToString(this.Session["UserGroupName"]), this.Session["GradeLevel"].ToString(), ddlDesignation.SelectedValue
                                                            , leavePolicy
                                                            , LevelID
-                                                           , Convert.ToString(txtEmpCodeID.Text), Convert.ToString(txtEmployeeName.Text));
+                                                           , txtEmpCodeID.Text, txtEmployeeName.Text);
         }
         else
         {
             ds = objEmployeeEventData.Select_EmployeeForGroupPolicy(Convert.ToInt32(this.Session["EmpAutoId"]), nodes, Convert.ToString(this.Session["UserGroupName"]), this.Session["GradeLevel"].ToString(), null
                                                            , leavePolicy
                                                            , LevelID
-                                                           , Convert.ToString(txtEmpCodeID.Text), Convert.ToString(txtEmployeeName.Text));
+                                                           , txtEmpCodeID.Text, txtEmployeeName.Text);
         }
 
         if (ds.Tables.Count > 0)
@@ -228,8 +224,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
         // butGo_Click and grv_Shift_PageIndexChanging do.
         if (checkRecordExists)
         {
-            CheckBox chk = new CheckBox();
-            chk = (CheckBox)grv_Shift.HeaderRow.Cells[0].FindControl("checkall");
+            CheckBox chk = (CheckBox)grv_Shift.HeaderRow.Cells[0].FindControl("checkall");
             chk.Checked = Convert.ToBoolean(this.Session["SelectAllStatus"].ToString());
 
 
@@ -246,16 +241,15 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
     /// </summary>
     public void CheckEmployeeId_CheckBox()
     {
-        string Employeids = "";
-        Employeids = (string)this.Session["EmployeeIds"];
+        string Employeids = (string)this.Session["EmployeeIds"];
         int string_length = Employeids.Length;
         char[] splitter = { ',' };
         string[] Employeidss = Employeids.Split(splitter);
-        CheckBox chk = new CheckBox();
+        CheckBox chk;
 
         foreach (GridViewRow gr in this.grv_Shift.Rows)
         {
-            string lblEmpid = ((Label)gr.FindControl("lbl_EmpId")).Text.ToString();
+            string lblEmpid = ((Label)gr.FindControl("lbl_EmpId")).Text;
 
             foreach (string empid in Employeidss)
             {
@@ -310,7 +304,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
         // View state stays on so the row checkboxes read above keep their posted state.
         grv_Shift.EnableViewState = true;
         string empId = "";
-        CheckBox chk = new CheckBox();
+        CheckBox chk;
         // The ticks must be read before PolicyDataBind rebinds the grid, because rebinding
         // replaces these rows and their checkbox state.
         foreach (GridViewRow gr in this.grv_Shift.Rows)
@@ -320,11 +314,11 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
             {
                 if (empId == "")
                 {
-                    empId = ((Label)gr.FindControl("lbl_EmpId")).Text.ToString();
+                    empId = ((Label)gr.FindControl("lbl_EmpId")).Text;
                 }
                 else
                 {
-                    empId = empId + "," + ((Label)gr.FindControl("lbl_EmpId")).Text.ToString();
+                    empId = empId + "," + ((Label)gr.FindControl("lbl_EmpId")).Text;
                 }
             }
         }
@@ -340,8 +334,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
             this.Session["EmployeeIds"] = this.Session["EmployeeIds"] + "," + empId;
         }
 
-        CheckBox maincheckBox = new CheckBox();
-        maincheckBox = (CheckBox)grv_Shift.HeaderRow.Cells[0].FindControl("checkall");
+        CheckBox maincheckBox = (CheckBox)grv_Shift.HeaderRow.Cells[0].FindControl("checkall");
         this.Session["SelectAllStatus"] = maincheckBox.Checked;
         grv_Shift.PageIndex = e.NewPageIndex;
         // Binds the new page first, then moves the IDs that are now visible out of the session
@@ -355,15 +348,13 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
         if (this.Session["currentSession"] != null && Convert.ToString(this.Session["currentSession"]) != string.Empty)
         {
 
-            int PolicyId;
             // Convert.ToInt16 accepts only -32768 to 32767; a larger policy ID throws
             // OverflowException. The placeholder gives 0.
-            PolicyId = Convert.ToInt16(ddlLeavePolicy.SelectedItem.Value);
+            int PolicyId = Convert.ToInt16(ddlLeavePolicy.SelectedItem.Value);
             this.Session["PolicyID"] = PolicyId;
             org_levelsEventData obj = new org_levelsEventData();
             obj.GetOrgParentLevels_FromID(Convert.ToInt32(this.Session["currentSession"]));
-            DataSet dsParentLevel = new DataSet();
-            dsParentLevel = obj.GetOrgParentLevels();
+            DataSet dsParentLevel = obj.GetOrgParentLevels();
             // The first row of the parent-level table supplies the level compared with
             // previousCompanyId.
             if (dsParentLevel != null && dsParentLevel.Tables[0].Rows.Count > 0)
@@ -403,13 +394,11 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
 
             }
         }
-        DataSet ds = new DataSet();
         // Outside the if block, obj is the GroupPolicyAllocationEventData field again. The saved
         // details are stored in session for the page that opened the dialog.
-        ds = obj.SelectEmployeeDetails(loginEmployeeId);
+        DataSet ds = obj.SelectEmployeeDetails(loginEmployeeId);
         this.Session["EmpDetails"] = ds;
-        string jsInternal;
-        jsInternal = "<script language=\"javascript\">";
+        string jsInternal = "<script language=\"javascript\">";
         // Reloads the top window with fl=1 in place of its query string, then hides the modal named
         // myModal that hosts this page.
         jsInternal = jsInternal + "window.top.location.href = window.top.location.href.split('?')[0] + '?fl=1';";
@@ -449,13 +438,12 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
         ds = objEmployeeEventData.Select_EmployeeForGroupPolicy(Convert.ToInt32(this.Session["EmpAutoId"]), nodes, Convert.ToString(this.Session["UserGroupName"]), this.Session["GradeLevel"].ToString(), null
                                                           , leavePolicy
                                                           , LevelID
-                                                          , Convert.ToString(txtEmpCodeID.Text), Convert.ToString(txtEmployeeName.Text));
+                                                          , txtEmpCodeID.Text, txtEmployeeName.Text);
 
         int empTotalCount = ds.Tables[0].Rows.Count;
 
-        CheckBox chk1 = new CheckBox();
-        CheckBox maincheckBox = new CheckBox();
-        maincheckBox = (CheckBox)grv_Shift.HeaderRow.Cells[0].FindControl("checkall");
+        CheckBox chk1;
+        CheckBox maincheckBox = (CheckBox)grv_Shift.HeaderRow.Cells[0].FindControl("checkall");
         // When the header box is ticked and the whole result fits on the visible page, every row
         // of the query is inserted. Otherwise the ticked visible rows are inserted first, then the
         // codes kept in the session list for other pages.
@@ -468,10 +456,9 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
                     empId = Convert.ToInt32(dr["Employee_Id"].ToString());
                     empCodeId = dr["Employee_Code_Id"].ToString();
                     empName = dr["Employee Name"].ToString();
-                    DateTime empDOJ1 = Convert.ToDateTime(dr["DateOfJoining"]);
                     // In a custom format, "/" is the current culture's date separator, so the text
                     // follows CurrentCulture rather than always using slashes.
-                    empDOJ = empDOJ1.ToString("yyyy/MM/dd");
+                    empDOJ = Convert.ToDateTime(dr["DateOfJoining"]).ToString("yyyy/MM/dd");
                     Active = dr["LevelID"].ToString();
                     // Each apostrophe in the name is doubled, so a name with one apostrophe
                     // reaches InsertEmpDetails with two.
@@ -486,7 +473,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
                     chk1 = (CheckBox)gr.Cells[0].FindControl("deletethis");
                     if (chk1.Checked)
                     {
-                        string empId1 = ((Label)gr.FindControl("lbl_EmpId")).Text.ToString();
+                        string empId1 = ((Label)gr.FindControl("lbl_EmpId")).Text;
                         for (i = 0; i < empTotalCount; i++)
                         {
                             if (ds.Tables[0].Rows[i]["Employee_Code_Id"].ToString() == empId1)
@@ -494,8 +481,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
                                 empId = Convert.ToInt32(ds.Tables[0].Rows[i]["Employee_Id"].ToString());
                                 empCodeId = ds.Tables[0].Rows[i]["Employee_Code_Id"].ToString();
                                 empName = ds.Tables[0].Rows[i]["Employee Name"].ToString();
-                                DateTime empDOJ1 = Convert.ToDateTime(ds.Tables[0].Rows[i]["DateOfJoining"]);
-                                empDOJ = empDOJ1.ToString("yyyy/MM/dd");
+                                empDOJ = Convert.ToDateTime(ds.Tables[0].Rows[i]["DateOfJoining"]).ToString("yyyy/MM/dd");
                                 Active = ds.Tables[0].Rows[i]["LevelID"].ToString();
                                 obj.InsertEmpDetails(empId, empCodeId, empName.Replace("'", "''"), loginEmployeeId, empDOJ, Convert.ToInt32(Active));
                                 count++;
@@ -512,8 +498,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
                             empId = Convert.ToInt32(ds.Tables[0].Rows[i]["Employee_Id"].ToString());
                             empCodeId = ds.Tables[0].Rows[i]["Employee_Code_Id"].ToString();
                             empName = ds.Tables[0].Rows[i]["Employee Name"].ToString();
-                            DateTime empDOJ1 = Convert.ToDateTime(ds.Tables[0].Rows[i]["DateOfJoining"]);
-                            empDOJ = empDOJ1.ToString("yyyy/MM/dd");
+                            empDOJ = Convert.ToDateTime(ds.Tables[0].Rows[i]["DateOfJoining"]).ToString("yyyy/MM/dd");
                             Active = ds.Tables[0].Rows[i]["LevelID"].ToString();
                             obj.InsertEmpDetails(empId, empCodeId, empName.Replace("'", "''"), loginEmployeeId, empDOJ, Convert.ToInt32(Active));
                             count++;
@@ -530,7 +515,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
                 chk1 = (CheckBox)gr.Cells[0].FindControl("deletethis");
                 if (chk1.Checked)
                 {
-                    string empId1 = ((Label)gr.FindControl("lbl_EmpId")).Text.ToString();
+                    string empId1 = ((Label)gr.FindControl("lbl_EmpId")).Text;
                     for (i = 0; i < empTotalCount; i++)
                     {
                         if (ds.Tables[0].Rows[i]["Employee_Code_Id"].ToString() == empId1)
@@ -538,8 +523,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
                             empId = Convert.ToInt32(ds.Tables[0].Rows[i]["Employee_Id"].ToString());
                             empCodeId = ds.Tables[0].Rows[i]["Employee_Code_Id"].ToString();
                             empName = ds.Tables[0].Rows[i]["Employee Name"].ToString();
-                            DateTime empDOJ1 = Convert.ToDateTime(ds.Tables[0].Rows[i]["DateOfJoining"]);
-                            empDOJ = empDOJ1.ToString("yyyy/MM/dd");
+                            empDOJ = Convert.ToDateTime(ds.Tables[0].Rows[i]["DateOfJoining"]).ToString("yyyy/MM/dd");
                             Active = ds.Tables[0].Rows[i]["LevelID"].ToString();
                             obj.InsertEmpDetails(empId, empCodeId, empName.Replace("'", "''"), loginEmployeeId, empDOJ, Convert.ToInt32(Active));
                             count++;
@@ -589,7 +573,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
         // policy filter.
         if (ddlLeavePolicy.SelectedItem.Value != "0")
         {
-            this.Session["GPLeavePolicy"] = ddlLeavePolicy.SelectedItem.Text.ToString();
+            this.Session["GPLeavePolicy"] = ddlLeavePolicy.SelectedItem.Text;
         }
         else
         {
@@ -609,8 +593,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
             else
             {
                 btn_done1.Visible = false;
-                string jsInternal;
-                jsInternal = "<script language='javascript'>";
+                string jsInternal = "<script language='javascript'>";
                 jsInternal = jsInternal + "alert('" + rm.GetString("Alert_Thereisnorecord", ci) + "');";
                 jsInternal = jsInternal + "</script>";
                 this.Page.RegisterStartupScript("Display Message ShiftAllocationAdd", jsInternal);
@@ -640,8 +623,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
     #region GridViewEvents
     protected void grv_CheckAll_CheckedChanged(object sender, EventArgs e)
     {
-        CheckBox mainCheckbox = new CheckBox();
-        mainCheckbox = (CheckBox)grv_Shift.HeaderRow.Cells[0].FindControl("checkall");
+        CheckBox mainCheckbox = (CheckBox)grv_Shift.HeaderRow.Cells[0].FindControl("checkall");
         string empIdsOfGridOtherPages = string.Empty;
 
         if (mainCheckbox.Checked)
@@ -681,10 +663,8 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
         int pageSize = grv_Shift.PageSize;
         int PageCount = grv_Shift.PageCount;
         bool matchEmployeeIds = false;
-        CheckBox checkbox = new CheckBox();
-        CheckBox headerCheckBox = new CheckBox();
-
-        headerCheckBox = (CheckBox)grv_Shift.HeaderRow.Cells[0].FindControl("checkall");
+        CheckBox checkbox;
+        CheckBox headerCheckBox = (CheckBox)grv_Shift.HeaderRow.Cells[0].FindControl("checkall");
 
         // Unticking any row always clears the header box, whatever the other rows hold.
         if (!((CheckBox)sender).Checked)
@@ -800,10 +780,10 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
         {
             leavePolicy = this.Session["GPLeavePolicy"].ToString();
         }
-        ds = objEmployeeEventData.Select_EmployeeForGroupPolicy(Convert.ToInt32(this.Session["EmpAutoId"]), nodes, Convert.ToString(this.Session["UserGroupName"]), this.Session["GradeLevel"].ToString(), Convert.ToInt32(ddlDesignation.SelectedValue) > 0 ? Convert.ToString(ddlDesignation.SelectedValue) : null
+        ds = objEmployeeEventData.Select_EmployeeForGroupPolicy(Convert.ToInt32(this.Session["EmpAutoId"]), nodes, Convert.ToString(this.Session["UserGroupName"]), this.Session["GradeLevel"].ToString(), Convert.ToInt32(ddlDesignation.SelectedValue) > 0 ? ddlDesignation.SelectedValue : null
                                                           , leavePolicy
                                                           , LevelID
-                                                          , Convert.ToString(txtEmpCodeID.Text), Convert.ToString(txtEmployeeName.Text));
+                                                          , txtEmpCodeID.Text, txtEmployeeName.Text);
 
         string empIdInOtherPages = string.Empty;
         string pageEmployeeIds = string.Empty;
@@ -812,7 +792,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
             bool isInCurrentPage = false;
             foreach (GridViewRow gr in this.grv_Shift.Rows)
             {
-                pageEmployeeIds = ((Label)gr.FindControl("lbl_EmpId")).Text.ToString();
+                pageEmployeeIds = ((Label)gr.FindControl("lbl_EmpId")).Text;
                 if (pageEmployeeIds == empId["Employee_Code_Id"].ToString())
                 {
                     isInCurrentPage = true;
@@ -844,7 +824,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
             Label lbl_EmpDateOfJoining = (Label)e.Row.Cells[3].FindControl("lbl_EmpDateOfJoining");
             // The label text is parsed with the current culture and rewritten using the format in
             // Session["MDateFormat"].
-            lbl_EmpDateOfJoining.Text = (Convert.ToDateTime(lbl_EmpDateOfJoining.Text.ToString())).ToString(this.Session["MDateFormat"].ToString());
+            lbl_EmpDateOfJoining.Text = Convert.ToDateTime(lbl_EmpDateOfJoining.Text).ToString(this.Session["MDateFormat"].ToString());
         }
     }
 
@@ -852,8 +832,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
 
     private void FillDesignation()
     {
-        DataSet ds = new DataSet();
-        ds = objEmployeeEventData.select_CommonDesignation();
+        DataSet ds = objEmployeeEventData.select_CommonDesignation();
         if (ds != null)
         {
             if (ds.Tables[0].Rows.Count > 0)
@@ -876,9 +855,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
     private void fillLeavePolicyddl()
     {
 
-        DataSet ds = new DataSet();
-
-        ds = objLeave.SelectAllLeavePolicy(string.Empty);
+        DataSet ds = objLeave.SelectAllLeavePolicy(string.Empty);
 
         if (ds != null)
         {
