@@ -352,9 +352,9 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
             // OverflowException. The placeholder gives 0.
             int PolicyId = Convert.ToInt16(ddlLeavePolicy.SelectedItem.Value);
             this.Session["PolicyID"] = PolicyId;
-            org_levelsEventData obj = new org_levelsEventData();
-            obj.GetOrgParentLevels_FromID(Convert.ToInt32(this.Session["currentSession"]));
-            DataSet dsParentLevel = obj.GetOrgParentLevels();
+            org_levelsEventData objOrgLevels = new org_levelsEventData();
+            objOrgLevels.GetOrgParentLevels_FromID(Convert.ToInt32(this.Session["currentSession"]));
+            DataSet dsParentLevel = objOrgLevels.GetOrgParentLevels();
             // The first row of the parent-level table supplies the level compared with
             // previousCompanyId.
             if (dsParentLevel != null && dsParentLevel.Tables[0].Rows.Count > 0)
@@ -369,8 +369,6 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
                     if (this.Session["GPLeavePolicy"] != string.Empty && this.Session["GPLeavePolicy"] != null && Convert.ToString(this.Session["OldLeavePolicy"]) != Convert.ToString(this.Session["GPLeavePolicy"]))
                     {
                         int emp = int.Parse(this.Session["EmpAutoID"].ToString());
-                        // this.obj names the GroupPolicyAllocationEventData field. Inside this
-                        // block, the local obj is the org_levelsEventData.
                         this.obj.DeleteEmpNameGroupPolicy(emp);
                     }
                     InsertEmployeeDetails();
@@ -394,8 +392,7 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
 
             }
         }
-        // Outside the if block, obj is the GroupPolicyAllocationEventData field again. The saved
-        // details are stored in session for the page that opened the dialog.
+        // The saved details are stored in session for the page that opened the dialog.
         DataSet ds = obj.SelectEmployeeDetails(loginEmployeeId);
         this.Session["EmpDetails"] = ds;
         string jsInternal = "<script language=\"javascript\">";
@@ -728,8 +725,8 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
 
                 // Row count of the last page. For example, 23 employees with a page size of 10
                 // give 3 pages and 23 - 10 * 2 = 3 rows.
-                int pagesize = (Convert.ToInt32(this.Session["TotalEmployees"].ToString())) - (pageSize * (PageCount - 1));
-                if (checkedCount == pagesize)
+                int lastPageRowCount = Convert.ToInt32(this.Session["TotalEmployees"].ToString()) - (pageSize * (PageCount - 1));
+                if (checkedCount == lastPageRowCount)
                 {
                     if (this.Session["EmployeeIds"] != null || this.Session["EmployeeIds"].ToString() != string.Empty)
                     {
@@ -786,14 +783,14 @@ public partial class Transactions_TA_UI_Transactions_GroupLeavePolicy_Popup : Ba
                                                           , txtEmpCodeID.Text, txtEmployeeName.Text);
 
         string empIdInOtherPages = string.Empty;
-        string pageEmployeeIds = string.Empty;
+        string pageEmployeeId = string.Empty;
         foreach (DataRow empId in ds.Tables[0].Rows)
         {
             bool isInCurrentPage = false;
             foreach (GridViewRow gr in this.grv_Shift.Rows)
             {
-                pageEmployeeIds = ((Label)gr.FindControl("lbl_EmpId")).Text;
-                if (pageEmployeeIds == empId["Employee_Code_Id"].ToString())
+                pageEmployeeId = ((Label)gr.FindControl("lbl_EmpId")).Text;
+                if (pageEmployeeId == empId["Employee_Code_Id"].ToString())
                 {
                     isInCurrentPage = true;
                     break;
